@@ -186,7 +186,7 @@ public class HUDMenuEventListner : MonoBehaviour
             // Time is only drawn while non-negative, so the label keeps its last value instead of
             // showing a minus sign. Example: 125 seconds shows "2 : 05".
             if (time >= 0)
-                timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), (time % 60));
+                timerLabel.text = string.Format("{0:0} : {1:00}", Mathf.Floor(time / 60), Mathf.Floor(time % 60));
         }
         #region Steering Wheel
 
