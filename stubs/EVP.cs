@@ -11,7 +11,7 @@ namespace EVP
         /// <summary>Metres per second, negative backwards.</summary>
         public float speed;
         public float maxSpeedForward = 30;
-        public float acceleration = 5, braking = 10, turnDegreesPerMetre = 3;
+        const float acceleration = 5, braking = 10, turnDegreesPerMetre = 3;
 
         void FixedUpdate()
         {
@@ -31,7 +31,7 @@ namespace EVP
     public class VehicleAudio : MonoBehaviour
     {
         public float simulatedEngineRpm;
-        public float idleRpm = 800, rpmPerMetrePerSecond = 150;
+        const float idleRpm = 800, rpmPerMetrePerSecond = 150;
 
         void Update()
         {

@@ -113,6 +113,7 @@ namespace UnityEngine
         {
             foreach (IEnumerator routine in coroutines.ToArray())
             {
+                // The slack absorbs the rounding of summed 0.02 s frames.
                 if (routine.Current is WaitForSeconds wait && (wait.seconds -= Time.deltaTime) > 1e-4f) continue;
                 if (!routine.MoveNext()) coroutines.Remove(routine);
             }
