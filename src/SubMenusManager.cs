@@ -5,10 +5,10 @@ using UnityEngine;
 /// </summary>
 public class SubMenusManager : SingeltonBase<SubMenusManager>
 {
-    public GameObject hud;
+    public HUDMenuEventListner hud;
 
     public void SetHud(GameObject hudObject)
     {
-        hud = hudObject;
+        hud = hudObject.GetComponent<HUDMenuEventListner>();
     }
 }

@@ -29,6 +29,6 @@ public class UnityAdsHelper
 
     static HUDMenuEventListner Hud()
     {
-        return SingeltonBase<SubMenusManager>.Instance.hud.GetComponent<HUDMenuEventListner>();
+        return SingeltonBase<SubMenusManager>.Instance.hud;
     }
 }

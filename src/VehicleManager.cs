@@ -66,6 +66,6 @@ public class VehicleManager : MonoBehaviour
 
     HUDMenuEventListner Hud()
     {
-        return SingeltonBase<SubMenusManager>.Instance.hud.GetComponent<HUDMenuEventListner>();
+        return SingeltonBase<SubMenusManager>.Instance.hud;
     }
 }

@@ -33,7 +33,7 @@ public class LevelTests : SceneTest
         Assert.Equal(Constants.timePerLevel[12] - 0.02f, hud.time, 3);
         AudioSource music = Music();
         Assert.Equal(0.5f, music.volume);
-        Assert.Same(hud.gameObject, SingeltonBase<SubMenusManager>.Instance.hud);
+        Assert.Same(hud, SingeltonBase<SubMenusManager>.Instance.hud);
         Engine.Frames(98);
         Assert.Equal(5, CameraSmoothFollow.DistAdder);
         Engine.Frames(1);
