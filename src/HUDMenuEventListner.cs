@@ -55,7 +55,7 @@ public class HUDMenuEventListner : MonoBehaviour
     }
     public void NoOffscreen1()
     {
-        if (OffscreenPointer1.activeInHierarchy) { OffscreenPointer1.SetActive(false); }
+        if (OffscreenPointer1 && OffscreenPointer1.activeInHierarchy) { OffscreenPointer1.SetActive(false); }
     }
 
     public void NoOffscreen2()
@@ -79,7 +79,7 @@ public class HUDMenuEventListner : MonoBehaviour
         if (OffscreenPointer1)
         {
             if (!OffscreenPointer1.activeInHierarchy) { OffscreenPointer1.SetActive(true); }
-            OffscreenPointer1.transform.localPosition = new Vector3(OffPos.x, OffPos.y, OffscreenPointer.transform.localPosition.z);
+            OffscreenPointer1.transform.localPosition = new Vector3(OffPos.x, OffPos.y, OffscreenPointer1.transform.localPosition.z);
             OffscreenPointer1.transform.localEulerAngles = new Vector3(0, 0, angle);
             OffscreenPointer1.GetComponent<UITexture>().color = new Color(255, 255, 255, alpha);
         }
@@ -90,7 +90,7 @@ public class HUDMenuEventListner : MonoBehaviour
         if (OffscreenPointer2)
         {
             if (!OffscreenPointer2.activeInHierarchy) { OffscreenPointer2.SetActive(true); }
-            OffscreenPointer2.transform.localPosition = new Vector3(OffPos.x, OffPos.y, OffscreenPointer.transform.localPosition.z);
+            OffscreenPointer2.transform.localPosition = new Vector3(OffPos.x, OffPos.y, OffscreenPointer2.transform.localPosition.z);
             OffscreenPointer2.transform.localEulerAngles = new Vector3(0, 0, angle);
             OffscreenPointer2.GetComponent<UITexture>().color = new Color(255, 255, 255, alpha);
         }
@@ -276,6 +276,9 @@ public class HUDMenuEventListner : MonoBehaviour
 
     void LateUpdate()
     {
+        if (target == null)
+            return;
+
         if (target.speed > 0)
         {
             // The readout shows an absolute speed, so reversing shows a positive number.
@@ -528,6 +531,7 @@ public class HUDMenuEventListner : MonoBehaviour
         TutorialContainer.gameObject.SetActive(false);
         UserPrefs.isTutorialShown = true;
         isTutorialPresent = false;
+        vm.ReduceEnemySpeedForTutorial(false);
     }
 
     public void OnClickNextTutorial()

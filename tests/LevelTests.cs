@@ -152,6 +152,8 @@ public class LevelTests : SceneTest
         CameraSmoothFollow.HeightAdder = -2;
         Engine.Frames(1);
         Assert.Equal(("1.5", "-2"), (hud.camD.text, hud.camH.text));
+        hud.target = null;
+        Engine.Frames(1);
     }
 
     [Fact]
@@ -260,7 +262,7 @@ public class LevelTests : SceneTest
         StartLevel();
         hud.LevelStartAnimationFinished();
         hud.OnClickSkipTutorial();
-        Assert.Equal((false, true), (hud.TutorialContainer.activeSelf, UserPrefs.isTutorialShown));
+        Assert.Equal((false, true, 30f), (hud.TutorialContainer.activeSelf, UserPrefs.isTutorialShown, hud.vm.trafficCars[0].maxSpeedForward));
     }
 
     [Fact]
@@ -335,12 +337,16 @@ public class LevelTests : SceneTest
             (hud.OffscreenPointer1, hud.setOffscreen1, hud.NoOffscreen1),
             (hud.OffscreenPointer2, hud.setOffscreen2, hud.NoOffscreen2),
         };
+        float z = 0;
         foreach (var (pointer, show, hide) in pointers)
         {
+            pointer.transform.localPosition = new Vector3(0, 0, ++z);
             show(new Vector2(10, 20), 45, 0.5f);
-            Assert.Equal((true, new Vector3(10, 20, 0), 45f, 0.5f), (pointer.activeSelf, pointer.transform.localPosition, pointer.transform.localEulerAngles.z, pointer.GetComponent<UITexture>().color.a));
+            Assert.Equal((true, new Vector3(10, 20, z), 45f, 0.5f), (pointer.activeSelf, pointer.transform.localPosition, pointer.transform.localEulerAngles.z, pointer.GetComponent<UITexture>().color.a));
             hide();
             Assert.False(pointer.activeSelf);
         }
+        hud.OffscreenPointer1 = null;
+        hud.NoOffscreen1();
     }
 }
