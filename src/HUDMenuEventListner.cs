@@ -152,7 +152,7 @@ public class HUDMenuEventListner : MonoBehaviour
     IEnumerator initializeCamera()
     {
         yield return new WaitForSeconds(2f);
-        HUDMenuEventListner.cameraPosition = -1;
+        cameraPosition = -1;
         onClickCameraButton();
     }
 
@@ -269,7 +269,7 @@ public class HUDMenuEventListner : MonoBehaviour
         // steering can grow past the range, and it stops taking effect there.
         if (steerPressedTime >= -1 && steerPressedTime <= 1)
         {
-            target.steerInput = steerPressedTime; ;
+            target.steerInput = steerPressedTime;
         }
 
     }
