@@ -222,7 +222,7 @@ public class HUDMenuEventListner : MonoBehaviour
         // once it has slowed.
         if (isAccel)
         {
-            accelPressedTime = factor + accelPressedTime;
+            accelPressedTime += factor;
             reversePressedTime = 0;
             if (target.speed < -1)
             {
@@ -236,7 +236,7 @@ public class HUDMenuEventListner : MonoBehaviour
         }
         else if (isReverse)
         {
-            reversePressedTime = factor + reversePressedTime;
+            reversePressedTime += factor;
             accelPressedTime = 0;
             if (target.speed > 1)
             {
@@ -371,7 +371,7 @@ public class HUDMenuEventListner : MonoBehaviour
         {
             // Cuts music to a quarter while the pedal is held. The release multiplies by 4, and
             // soundChanged stops repeated presses from lowering it again.
-            soundManagerAudio.volume = soundManagerAudio.volume - soundManagerAudio.volume * 0.75f;
+            soundManagerAudio.volume -= soundManagerAudio.volume * 0.75f;
             soundChanged = true;
         }
     }
