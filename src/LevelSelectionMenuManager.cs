@@ -66,7 +66,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
     public void LeftPanel()
     {
         panels[currentPanel].SetActive(false);
-        currentPanel = (currentPanel == 0) ? (currentPanel = panels.Length - 1) : currentPanel - 1;
+        currentPanel = (currentPanel == 0) ? panels.Length - 1 : currentPanel - 1;
         panels[currentPanel].SetActive(true);
         // The panel is reset to its resting spot before MoveFrom, so the slide-in always starts
         // 700 units to the side and ends at the same place.
@@ -77,7 +77,7 @@ public class LevelSelectionMenuManager : MonoBehaviour
     public void RightPanel()
     {
         panels[currentPanel].SetActive(false);
-        currentPanel = (currentPanel == panels.Length - 1) ? (currentPanel = 0) : currentPanel + 1;
+        currentPanel = (currentPanel == panels.Length - 1) ? 0 : currentPanel + 1;
         panels[currentPanel].SetActive(true);
         panels[currentPanel].transform.localPosition = new Vector3(0, -47, 0);
         iTween.MoveFrom(panels[currentPanel], iTween.Hash("x", 700, "time", 1.3f, "isLocal", true, "easeType", iTween.EaseType.easeOutCubic));
